@@ -1,0 +1,10 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Holds the link this more-games entry points to.
+/// </summary>
+public class GamesCell : MonoBehaviour{
+
+    public string url;
+}
