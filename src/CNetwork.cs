@@ -1,5 +1,4 @@
 using System.Net;
-using UnityEngine.Networking;
 
 public class CNetwork
 {
