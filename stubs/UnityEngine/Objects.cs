@@ -151,7 +151,14 @@ namespace UnityEngine
         public Quaternion rotation
         {
             get => parentTransform == null ? localRotation : parentTransform.rotation * localRotation;
-            set => localRotation = parentTransform == null ? value : Quaternion.Inverse(parentTransform.rotation) * value;
+            set => localRotation = parentTransform == null ? Normalized(value) : Quaternion.Inverse(parentTransform.rotation) * Normalized(value);
+        }
+
+        /// <summary>As Unity does, a zero quaternion becomes the identity.</summary>
+        static Quaternion Normalized(Quaternion q)
+        {
+            float n = Mathf.Sqrt(q.x * q.x + q.y * q.y + q.z * q.z + q.w * q.w);
+            return n < 1e-5f ? Quaternion.identity : new Quaternion(q.x / n, q.y / n, q.z / n, q.w / n);
         }
 
         public Vector3 position
@@ -192,12 +199,7 @@ namespace UnityEngine
             Engine.ActiveChanged(gameObject, was);
         }
 
-        public void Rotate(Vector3 eulers)
-        {
-            var q = localRotation * Quaternion.Euler(eulers);
-            float n = Mathf.Sqrt(q.x * q.x + q.y * q.y + q.z * q.z + q.w * q.w);
-            localRotation = new Quaternion(q.x / n, q.y / n, q.z / n, q.w / n);
-        }
+        public void Rotate(Vector3 eulers) => localRotation = Normalized(localRotation * Quaternion.Euler(eulers));
 
         public void LookAt(Vector3 worldPosition, Vector3 worldUp) => rotation = Quaternion.LookRotation(worldPosition - position, worldUp);
     }
