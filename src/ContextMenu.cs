@@ -256,6 +256,7 @@ public class ContextMenu : MonoBehaviour
             {
                 StartCoroutine(Showing(showParent, showButtons, (bool donwShowing) => {
                     isChangingMenu = false;
+                    Buttons.isClickable = true;
                     currentCommonButtonParent = showParent;
                     nextCommonButtonParent = hideParent;
                     nextCommonButtonParent.SetActive(false);
