@@ -120,8 +120,8 @@ public static class Scenes
         incentive.characterUnlockCelebrationButton = Picture("NewCharacter", common, 200, 130, 120, 120, Color.white).gameObject;
         incentive.itemImage = Picture("Character", incentive.characterUnlockCelebrationButton.transform, 0, 0, 80, 80, Color.white);
         Label("New", incentive.characterUnlockCelebrationButton.transform, 0, -70, "NEW!");
-        incentive.characterOfferButton.SetActive(false);
-        incentive.characterUnlockCelebrationButton.SetActive(false);
+        foreach (var offer in new[] { incentive.watchAdButton, incentive.freeOfferButton, incentive.success, incentive.success80, incentive.characterOfferButton, incentive.characterUnlockCelebrationButton })
+            offer.SetActive(false);
         incentive.starParticle = Node("OfferStars", null).AddComponent<ParticleSystem>();
         incentive.starParticleForCharacter = Node("CharacterStars", null).AddComponent<ParticleSystem>();
 

@@ -173,11 +173,12 @@ public class Manage : MonoBehaviour
     }
 
     /// <summary>
-    /// A shot reaches as far as the front ring's scale.
+    /// A shot reaches as far as the front ring's scale. Read from activeCircles, as Circle.Deactive
+    /// calls this before firstCircle moves on.
     /// </summary>
     public void RegenSize()
     {
-        CircleCell.fireDist = firstCircle.child.transform.localScale;
+        CircleCell.fireDist = activeCircles[0].GetComponent<Circle>().child.transform.localScale;
     }
 
     public void PlayLevel(int level)

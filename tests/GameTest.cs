@@ -26,13 +26,18 @@ public abstract class GameTest : IDisposable
         Launch();
     }
 
-    /// <summary>A new launch on the same data folder.</summary>
-    protected void Launch(int seed = 1)
+    /// <summary>A new launch on the same data folder; unless run, it stops before the first frame.</summary>
+    protected void Launch(int seed = 1, bool run = true)
     {
         foreach (var (field, value) in launchState)
             field.SetValue(null, value == null || value is string || value is Delegate || value.GetType().IsValueType || value.GetType().GetConstructor(Type.EmptyTypes) == null ? value : Activator.CreateInstance(value.GetType()));
         UnityEngine.Random.InitState(seed);
-        Shell.Start();
+        if (run) Shell.Start();
+        else
+        {
+            Scenes.Register();
+            Engine.LoadScene(CONSTANT.SCENE_GAME_PLAY);
+        }
     }
 
     static List<(FieldInfo, object)> Snapshot()
@@ -50,10 +55,12 @@ public abstract class GameTest : IDisposable
     }
 
     /// <summary>Runs typed commands and returns what they printed.</summary>
-    protected string Do(params string[] commands)
+    protected string Do(params string[] commands) => Printed(() => { foreach (var c in commands) Shell.Execute(c); });
+
+    protected string Printed(System.Action action)
     {
         int from = output.GetStringBuilder().Length;
-        foreach (var c in commands) Shell.Execute(c);
+        action();
         return output.ToString().Substring(from);
     }
 

@@ -54,7 +54,7 @@ public class RoundTests : GameTest
         Hit();
         Hit();
         Miss();
-        Assert.Contains("[Ad] rewardedVideo video: finished", Do("press Yes", "wait 0.5"));
+        Assert.Contains("[Ad] rewardedVideo ad shown: finished", Do("press Yes", "wait 0.5"));
         Assert.True(GlobalData.isInGamePlay);
         Assert.Contains("score: 2    rings: 6 circles", Show());
         Assert.Equal(AnalyticsService.REVIVIAL_SCENE, GoogleAnalyticsV3.instance.screens.Last());
@@ -73,7 +73,7 @@ public class RoundTests : GameTest
         Hit();
         Miss();
         Advertisement.SkipNextVideo();
-        Assert.Contains("video: skipped", Do("press Yes", "wait 2"));
+        Assert.Contains("ad shown: skipped", Do("press Yes", "wait 2"));
         var screen = Show();
         Assert.Contains("pop-up: OOPS! / Video cancelled - No bonus life acquired", screen);
         Assert.Contains("GAME OVER | 1 | BEST 1", screen);

@@ -26,7 +26,7 @@ namespace UnityEngine.Advertisements
         {
             var result = !initialized ? ShowResult.Failed : skipNext ? ShowResult.Skipped : ShowResult.Finished;
             skipNext = false;
-            Console.WriteLine($"[Ad] {placementId} video: {result.ToString().ToLowerInvariant()}");
+            Console.WriteLine($"[Ad] {placementId} ad shown: {result.ToString().ToLowerInvariant()}");
             options?.resultCallback?.Invoke(result);
         }
     }
