@@ -128,8 +128,8 @@ public static class Shell
         Console.WriteLine("buttons: " + string.Join(", ", visible.Where(o => o.GetComponent<Button>() != null && !inPopUp(o)).Select(Describe)));
         if (popUp != null)
         {
-            var lines = popUp.GetComponentsInChildren().Where(t => t.transform.parent == popUp.transform).Select(t => t.text);
-            Console.WriteLine("pop-up: " + string.Join(" / ", lines.Where(l => l != "")) + " [" + string.Join(", ", visible.Where(o => inPopUp(o) && o.GetComponent<Button>() != null).Select(Describe)) + "]");
+            var lines = new[] { "Title", "Message" }.Select(n => popUp.transform.Find(n).GetComponent<Text>().text).Where(l => l != "");
+            Console.WriteLine("pop-up: " + string.Join(" / ", lines) + " [" + string.Join(", ", visible.Where(o => inPopUp(o) && o.GetComponent<Button>() != null).Select(Describe)) + "]");
         }
         var snap = UnityEngine.Object.FindObjectOfType(typeof(ScrollRectSnap)) as ScrollRectSnap;
         if (snap != null)
@@ -151,7 +151,7 @@ public static class Shell
 
     static string Describe(GameObject go)
     {
-        var notes = go.GetComponentsInChildren().Where(t => Visible(t.gameObject) && Shown(t) && t.text != "").Select(t => t.text).ToList();
+        var notes = TextsBelow(go).Where(t => Visible(t.gameObject) && Shown(t) && t.text != "").Select(t => t.text).ToList();
         var info = go.GetComponent<PlayerInfo>();
         if (info != null)
         {
@@ -162,8 +162,8 @@ public static class Shell
         return notes.Count == 0 ? go.name : go.name + " (" + string.Join(", ", notes) + ")";
     }
 
-    static IEnumerable<Text> GetComponentsInChildren(this GameObject go) =>
-        go.transform.Cast<Transform>().SelectMany(t => new[] { t.GetComponent<Text>() }.Concat(t.gameObject.GetComponentsInChildren())).Where(t => t != null);
+    static IEnumerable<Text> TextsBelow(GameObject go) =>
+        go.transform.Cast<Transform>().SelectMany(t => new[] { t.GetComponent<Text>() }.Concat(TextsBelow(t.gameObject))).Where(t => t != null);
 
     /// <summary>
     /// Degrees from where the shot cell would land to the front ring's nearest open gap; null when
