@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -68,12 +69,7 @@ public class PurchaseManager : MonoBehaviour
 
     public bool IsCharactersAvailable()
     {
-        foreach (PlayerInfo character in characters)
-        {
-            if (!IStore.IsPurchased(character.name))
-                return true;
-        }
-        return false;
+        return Locked().Count > 0;
     }
 
     /// <summary>
@@ -81,14 +77,20 @@ public class PurchaseManager : MonoBehaviour
     /// </summary>
     public GameObject UnlockRandomCharacter()
     {
-        var locked = new System.Collections.Generic.List<PlayerInfo>();
+        List<PlayerInfo> locked = Locked();
+        PlayerInfo unlocked = locked[Random.Range(0, locked.Count)];
+        IStore.Buy(unlocked.name);
+        return unlocked.gameObject;
+    }
+
+    List<PlayerInfo> Locked()
+    {
+        var locked = new List<PlayerInfo>();
         foreach (PlayerInfo character in characters)
         {
             if (!IStore.IsPurchased(character.name))
                 locked.Add(character);
         }
-        PlayerInfo unlocked = locked[Random.Range(0, locked.Count)];
-        IStore.Buy(unlocked.name);
-        return unlocked.gameObject;
+        return locked;
     }
 }
