@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using Facebook.Unity;
 using GooglePlayGames;
+using UnityEngine;
 
 /// <summary>
 /// Google Play Games leaderboard and achievements, and Facebook sharing and invites.
@@ -37,7 +38,7 @@ public class CloudService
     }
 
     /// <summary>
-    /// A finished game's score, when signed in: to the leaderboard, and every score achievement it
+    /// A finished game's score, or the saved best one at sign-in, when signed in: to the leaderboard, and every score achievement it
     /// reaches.
     /// </summary>
     public static void ReportScore(int score)
@@ -76,8 +77,10 @@ public class CloudService
         else
         {
             PlayGamesPlatform.Instance.Authenticate((bool success) => {
-                if (success)
-                    then();
+                if (!success)
+                    return;
+                ReportScore(PlayerPrefs.GetInt(CONSTANT.KEY_HS));
+                then();
             });
         }
     }

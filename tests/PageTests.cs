@@ -20,12 +20,11 @@ public class PageTests : GameTest
     [Fact]
     public void CloudServiceSignsInShowsScoresAndLogsOut()
     {
-        Assert.Contains("[Play Games] signed in\n[Play Games] leaderboard YOUR_LEADERBOARD_BEST_SCORES_ID: no score yet", Do("wait 1", "press Cloud", "wait 1", "press Leaderboard"));
-        Do("press Back", "wait 1");
         Play();
         Hit();
+        Hit();
         Lose();
-        Assert.Contains("leaderboard YOUR_LEADERBOARD_BEST_SCORES_ID: your best 1", Do("press Cloud", "wait 1", "press Leaderboard"));
+        Assert.Contains("[Play Games] signed in\n[Play Games] leaderboard YOUR_LEADERBOARD_BEST_SCORES_ID: your best 2", Do("press Cloud", "wait 1", "press Leaderboard"));
         Assert.Contains("[Play Games] achievements unlocked: none", Do("press Achievements"));
         Assert.Contains("[Play Games] signed out", Do("press LogOut"));
     }
