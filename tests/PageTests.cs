@@ -71,6 +71,8 @@ public class PageTests : GameTest
     {
         Assert.Contains("dots: (*) ( ) ( )", Do("wait 1", "press MoreGames", "wait 1.5", "show"));
         Assert.Contains("dots: ( ) (*) ( )", Do("drag -350", "wait 1", "show"));
+        var panel = (RectTransform)((ScrollRectSnap)UnityEngine.Object.FindObjectOfType(typeof(ScrollRectSnap))).parent.transform;
+        Assert.Equal(-300, panel.anchoredPosition.x, 0);
         Assert.Contains("[URL] opens https://www.games-studio.example/games/color-snake", Do("tap"));
         Assert.Contains(AnalyticsService.MORE_GAME_SCENE, GoogleAnalyticsV3.instance.screens);
     }

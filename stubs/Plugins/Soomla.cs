@@ -16,8 +16,8 @@ namespace Soomla.Store
 
     public abstract class VirtualItem
     {
-        public string Name, Description, ItemId;
-        protected VirtualItem(string name, string description, string itemId) { Name = name; Description = description; ItemId = itemId; }
+        public string ItemId;
+        protected VirtualItem(string name, string description, string itemId) { ItemId = itemId; }
         public string ID => ItemId;
     }
 

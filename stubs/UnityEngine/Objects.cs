@@ -46,7 +46,6 @@ namespace UnityEngine
             Engine.Register(this);
         }
 
-        public GameObject() : this("GameObject") { }
         public Transform transform { get; private set; }
         public GameObject gameObject => this;
         public bool activeSelf => active;
@@ -134,8 +133,6 @@ namespace UnityEngine
 
         public Transform parent { get => parentTransform; set => SetParent(value); }
         public Transform root => parentTransform == null ? this : parentTransform.root;
-        public int childCount => children.Count;
-        public Transform GetChild(int index) => children[index];
         public IEnumerator GetEnumerator() => children.ToArray().GetEnumerator();
 
         /// <summary>A direct child by name, active or not.</summary>
