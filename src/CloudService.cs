@@ -38,8 +38,8 @@ public class CloudService
     }
 
     /// <summary>
-    /// A finished game's score, or the saved best one at sign-in, when signed in: to the leaderboard, and every score achievement it
-    /// reaches.
+    /// A finished game's score, or the saved best one at sign-in, when signed in: to the leaderboard,
+    /// and every score achievement it reaches.
     /// </summary>
     public static void ReportScore(int score)
     {
