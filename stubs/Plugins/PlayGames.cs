@@ -41,7 +41,7 @@ namespace GooglePlayGames
         }
 
         public void ShowLeaderboardUI(string board) =>
-            Console.WriteLine($"[Play Games] leaderboard {board}: " + (bestScores.TryGetValue(board, out var best) ? "your best " + best : "no score yet"));
+            Console.WriteLine($"[Play Games] leaderboard {board}: your best {bestScores.GetValueOrDefault(board)}");
 
         public void ShowAchievementsUI() =>
             Console.WriteLine("[Play Games] achievements unlocked: " + (unlocked.Count == 0 ? "none" : string.Join(", ", unlocked)));
