@@ -72,8 +72,8 @@ public class Circle : MonoBehaviour
     }
 
     /// <summary>
-    /// Always removes the front ring, then promotes the next one. If none is queued and no spawn is
-    /// pending, one is created at once so a front ring exists.
+    /// Always removes the front ring and fades it out, then promotes the next one. If none is queued
+    /// and no spawn is pending, one is created at once so a front ring exists.
     /// </summary>
     public void Deactive()
     {
@@ -94,6 +94,10 @@ public class Circle : MonoBehaviour
             Manage.Instance.activeCircles[0].GetComponent<Circle>().AssignRandomStar();
             Manage.Instance.RegenSize();
 
+            StartCoroutine(OnDeactivating());
+        }
+        else
+        {
             StartCoroutine(OnDeactivating());
         }
 

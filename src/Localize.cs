@@ -171,13 +171,12 @@ public class Localize : MonoBehaviour
 
         PlayerPrefs.SetString(LANGUAGE_KEY, currentLanguage);
 
-        // Splits only on Environment.NewLine and drops empty lines. A file whose line endings
-        // differ from the platform's stays one long entry.
-        string[] newText = new string[GetAllText().Split(new string[] { Environment.NewLine }, StringSplitOptions.RemoveEmptyEntries).Length];
+        // Splits on CRLF or LF line ends, whatever the platform's, and drops empty lines.
+        string[] newText = new string[GetAllText().Split(new string[] { "\r\n", "\n" }, StringSplitOptions.RemoveEmptyEntries).Length];
 
         for (int i = 0; i < newText.Length; i++)
         {
-            newText[i] = GetAllText().Split(new string[] { Environment.NewLine }, StringSplitOptions.RemoveEmptyEntries)[i];
+            newText[i] = GetAllText().Split(new string[] { "\r\n", "\n" }, StringSplitOptions.RemoveEmptyEntries)[i];
         }
 
         
@@ -191,8 +190,8 @@ public class Localize : MonoBehaviour
             try
             {
                 // A line with no comma has no temp[1] and is skipped by the catch. A repeated key
-                // makes Add throw ArgumentException, which this catch does not handle.
-                currentLanguageKeyPair.Add(temp[0], temp[1]);
+                // takes its last value.
+                currentLanguageKeyPair[temp[0]] = temp[1];
             }
             catch (IndexOutOfRangeException e)
             {
@@ -203,9 +202,7 @@ public class Localize : MonoBehaviour
 
     public string GetTextWithVariableKey(string key)
     {
-        // The lambda captures the parameter, so the name returned is "key", not the caller's
-        // argument.
-        var name = GetMemberName(() => key);
+        var name = key;
         Debug.Log(name);
         return currentLanguageKeyPair[name];
     }

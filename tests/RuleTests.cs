@@ -56,7 +56,7 @@ public class RuleTests : GameTest
     }
 
     [Fact]
-    public void EveryLanguageHasEveryTextAndValuesKeepTheirCommas()
+    public void EveryLanguageHasEveryTextWhateverItsLineEndsAndValuesKeepTheirCommas()
     {
         foreach (var language in new[] { "French", "Spanish", "English" })
         {
@@ -66,6 +66,15 @@ public class RuleTests : GameTest
         }
         Assert.Equal("If you like the game, would you please leave a review?", Localize.Instance.GetTextValue("if_you_like_this_game"));
         Assert.Equal("", Localize.Instance.GetTextValue("no_such_text"));
+        Assert.Equal("LANGUAGE", Localize.Instance.GetTextWithVariableKey("language"));
+        var languages = Path.Combine(AppContext.BaseDirectory, "Resources", "Languages");
+        File.WriteAllText(Path.Combine(languages, "CrLf.csv"), File.ReadAllText(Path.Combine(languages, "English.csv")).Replace("\n", "\r\n"));
+        try
+        {
+            Localize.Instance.ChangeLanguage("CrLf");
+            Assert.Equal("LANGUAGE", Localize.Instance.GetTextValue("language"));
+        }
+        finally { File.Delete(Path.Combine(languages, "CrLf.csv")); }
     }
 
     [Fact]
