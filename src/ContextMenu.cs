@@ -323,7 +323,7 @@ public class ContextMenu : MonoBehaviour
         for (int i = 0; i < buttons.Length; i++)
         {
             StartCoroutine(Action.FadeTo(buttons[i].GetComponent<UIContent>().bg, 1.2f, .2f));
-            StartCoroutine(Action.FadeTo(buttons[i].GetComponent<UIContent>().icon, 11.2f, .2f));
+            StartCoroutine(Action.FadeTo(buttons[i].GetComponent<UIContent>().icon, 1.2f, .2f));
         }
 
         yield return PV.WAIT_FOR_P2;

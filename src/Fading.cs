@@ -35,7 +35,7 @@ public class Fading : MonoBehaviour
         // frame.
         fadeDir = direction;
         // A full fade takes 1 / fadeSpeed seconds, e.g. 1 / 0.8 = 1.25 s.
-        return (fadeSpeed);//return the fadeSpeed variable so it's easy to time the LoadScene()
+        return (1 / fadeSpeed);//return the fade's duration so it's easy to time the LoadScene()
     }
 
     /// <summary>

@@ -229,8 +229,9 @@ public class IncentiveService : MonoBehaviour {
     void SaveCurrentTime(string key)
     {
         // Local time, unpadded fields; for example, minute 9 is written as "9".
-        string now = System.DateTime.Now.Year + "_" + System.DateTime.Now.Month + "_" +
-            System.DateTime.Now.Day + "_" + System.DateTime.Now.Hour + "_" + System.DateTime.Now.Minute + "_" + System.DateTime.Now.Second;
+        System.DateTime time = System.DateTime.Now;
+        string now = time.Year + "_" + time.Month + "_" +
+            time.Day + "_" + time.Hour + "_" + time.Minute + "_" + time.Second;
         PlayerPrefs.SetString(key, now);
     }
 

@@ -40,6 +40,9 @@ public class LanguagePage : MonoBehaviour {
     public void StartDragging()
     {
         isDragging = true;
+        // A press that turns into a drag changes nothing, so its highlight goes.
+        foreach (GameObject b in buttons)
+            if (b != buttonImage) b.transform.Find("BG").GetComponent<Image>().color = normalColor;
     }
     public void EndDragging()
     {
@@ -87,9 +90,9 @@ public class LanguagePage : MonoBehaviour {
 	/// </summary>
 	public void ChangeLanguage(GameObject g)
 	{
+        buttonImage.transform.Find("BG").GetComponent<Image>().color = normalColor;
 		g.transform.Find("BG").GetComponent<Image>().color = pressedColor;
         Debug.Log(g.name);
-        buttonImage.transform.Find("BG").GetComponent<Image>().color = normalColor;
         buttonImage = g;
         Localize.Instance.ChangeLanguage(g.name);
         languageTitle.text = Localize.Instance.GetTextValue("language");
@@ -109,9 +112,9 @@ public class LanguagePage : MonoBehaviour {
                 if (g.tag == "UIMenu" && !isDragging)
                 {
                     GameObject parent = g.transform.parent.gameObject;
+                    buttonImage.transform.Find("BG").GetComponent<Image>().color = normalColor;
                     parent.transform.Find("BG").GetComponent<Image>().color = pressedColor;
                     Debug.Log(parent.name);
-                    buttonImage.transform.Find("BG").GetComponent<Image>().color = normalColor;
                     buttonImage = parent;
                     Localize.Instance.ChangeLanguage(parent.name);
                     languageTitle.text = Localize.Instance.GetTextValue("language");

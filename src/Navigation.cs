@@ -48,7 +48,7 @@ public class Navigation : MonoBehaviour {
 	public float BeginFade(int direction) {
 
 		fadeDir = direction;
-		return (fadeSpeed);
+		return (1 / fadeSpeed);
 	}
 
 	void OnLevelWasLoaded() {
