@@ -83,8 +83,6 @@ public class Circle : MonoBehaviour
             Manage.Instance.activeCircles[0].GetComponent<Circle>().ActiveCollision();
             Manage.Instance.activeCircles[0].GetComponent<Circle>().AssignRandomStar();
             Manage.Instance.RegenSize();
-
-            StartCoroutine(OnDeactivating());
         }
         else if (!Difficulty.setupTriggered)
         {
@@ -93,13 +91,8 @@ public class Circle : MonoBehaviour
             Manage.Instance.activeCircles[0].GetComponent<Circle>().ActiveCollision();
             Manage.Instance.activeCircles[0].GetComponent<Circle>().AssignRandomStar();
             Manage.Instance.RegenSize();
-
-            StartCoroutine(OnDeactivating());
         }
-        else
-        {
-            StartCoroutine(OnDeactivating());
-        }
+        StartCoroutine(OnDeactivating());
 
     }
 
