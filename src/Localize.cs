@@ -215,7 +215,7 @@ public class Localize : MonoBehaviour
 
     public static string GetVariablesName(string variable)
     {
-        return GetMemberName(() => variable);
+        return variable;
     }
 
     public static string GetMemberName<T>(Expression<Func<T>> memberExpression)
