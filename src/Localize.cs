@@ -202,9 +202,8 @@ public class Localize : MonoBehaviour
 
     public string GetTextWithVariableKey(string key)
     {
-        var name = key;
-        Debug.Log(name);
-        return currentLanguageKeyPair[name];
+        Debug.Log(key);
+        return currentLanguageKeyPair[key];
     }
 
     public string GetTextValue(string key)

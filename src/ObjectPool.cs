@@ -18,7 +18,7 @@ public class ObjectPool : MonoBehaviour{
         }   
     }
     static GameObject Create(GameObject prefab, Transform parent, List<GameObject> list){
-        var go = Instantiate(prefab) as GameObject;
+        var go = Instantiate(prefab);
         go.transform.parent = parent;
         go.SetActive(false);
         list.Add(go);

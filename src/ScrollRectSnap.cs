@@ -211,18 +211,15 @@ public class ScrollRectSnap : MonoBehaviour
 
             foreach (RaycastResult hit in hits)
             {
-                GameObject go = (GameObject)hit.gameObject;
+                GameObject go = hit.gameObject;
 
                 //only if touch area is cell
                 if (go.tag == _TAG && !isDragging)
                 {
-                    //getting game object on which we click
-                    GameObject gamesCell = go.gameObject;
-
                     //opening link to new window
-                    Application.OpenURL(gamesCell.GetComponent<GamesCell>().url);
+                    Application.OpenURL(go.GetComponent<GamesCell>().url);
 
-                    Debug.Log(gamesCell.name);
+                    Debug.Log(go.name);
                 }
             }
         }

@@ -63,9 +63,6 @@ public class Tutorial: MonoBehaviour {
 		if (Manage.Instance.firstCircle != null && GlobalData.isInTutorial) {
 			tutorialCell.transform.rotation = Manage.Instance.circleCell.gameObject.transform.rotation;
 
-			Bounds first = Manage.Instance.firstCircle.lastEmptyCell.GetComponent<SpriteRenderer>().bounds;
-			Bounds second = tutorialCellSprite.bounds;
-
 			Debug.Log(doPause);
 			if (SpriteCollider.IsCollision(tutorialCellSprite, Manage.Instance.firstCircle.lastEmptyCell.GetComponent<SpriteRenderer>())) {
 				// doPause latches the overlap so the hand and click grant fire once; it resets
