@@ -333,20 +333,20 @@ public class ContextMenu : MonoBehaviour
     }
 
     /// <summary>
-    /// Both label moves start with the same nudge to VECTOR_0_M60_0 before the final position.
+    /// Both label moves start with the same nudge to VECTOR_0_430_0 before the final position.
     /// </summary>
     IEnumerator HidingLabel(GameObject label)
     {
-        StartCoroutine(Action.Move(label, PV.VECTOR_0_M60_0, .2f));
+        StartCoroutine(Action.Move(label, PV.VECTOR_0_430_0, .2f));
         yield return PV.WAIT_FOR_P2;
-        StartCoroutine(Action.Move(label, PV.VECTOR_0_250_0, .2f));
+        StartCoroutine(Action.Move(label, PV.VECTOR_0_900_0, .2f));
     }
 
     IEnumerator ShowingLabel(GameObject label)
     {
-        StartCoroutine(Action.Move(label, PV.VECTOR_0_M60_0, .2f));
+        StartCoroutine(Action.Move(label, PV.VECTOR_0_430_0, .2f));
         yield return PV.WAIT_FOR_P2;
-        StartCoroutine(Action.Move(label, PV.VECTOR_0_467_0, .2f));
+        StartCoroutine(Action.Move(label, PV.VECTOR_0_480_0, .2f));
     }
 
     IEnumerator ShowAndHideMainButton()

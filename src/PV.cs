@@ -17,20 +17,17 @@ public class PV
 	public static readonly Vector3 VECTOR_3 = new Vector3(3, 3, 1);
 	public static readonly Vector3 VECTOR_4 = new Vector3(4, 4, 1);
 	public static readonly Vector3 VECTOR_5 = new Vector3(5, 5, 1);
-	public static readonly Vector3 VECTOR_6_P4 = new Vector3(6.5f, 6.5f, 1);
+	public static readonly Vector3 VECTOR_6_P5 = new Vector3(6.5f, 6.5f, 1);
 	public static readonly Vector3 VECTOR_4_P5 = new Vector3(4.5f, 4.5f, 1);
 	public static readonly Vector3 VECTOR_P4 = new Vector3(0.4f, 0.4f, 1);
 	public static readonly Vector3 VECTOR_P8 = new Vector3(0.8f, 0.8f, 1);
 	public static readonly Vector3 VECTOR_P9 = new Vector3(0.9f, 0.9f, 1);
 	public static readonly Vector3 VECTOR_1_P5 = new Vector3(1.5f, 1.5f, 1);
 	public static readonly Vector3 VECTOR_1_P3 = new Vector3(1.3f, 1.3f, 1);
-	/// <summary>
-	/// Field names and values differ, for example M60 holds 430. Go by the values, not the names.
-	/// </summary>
-	public static readonly Vector3 VECTOR_0_M60_0 = new Vector3(0, 430, 1);
-	public static readonly Vector3 VECTOR_0_M130_0 = new Vector3(0, -137, 1);
-	public static readonly Vector3 VECTOR_0_467_0 = new Vector3(0, 480, 1);
-	public static readonly Vector3 VECTOR_0_250_0 = new Vector3(0, 900, 1);
+	public static readonly Vector3 VECTOR_0_430_0 = new Vector3(0, 430, 1);
+	public static readonly Vector3 VECTOR_0_M137_0 = new Vector3(0, -137, 1);
+	public static readonly Vector3 VECTOR_0_480_0 = new Vector3(0, 480, 1);
+	public static readonly Vector3 VECTOR_0_900_0 = new Vector3(0, 900, 1);
 	public static readonly Vector3 VECTOR_20 = new Vector3(20, 20, 1);
 	public static readonly WaitForSeconds WAIT_FOR_0 = new WaitForSeconds(0);
 	public static readonly WaitForSeconds WAIT_FOR_P1 = new WaitForSeconds(0.1f);

@@ -23,11 +23,11 @@ public class Tutorial: MonoBehaviour {
 	private IEnumerator ShowUI() {
 		UITutorialParent.SetActive(true);
 
-		StartCoroutine(Action.Move(UILabel, PV.VECTOR_0_M60_0, 0.2f));
+		StartCoroutine(Action.Move(UILabel, PV.VECTOR_0_430_0, 0.2f));
 		yield return PV.WAIT_FOR_P2;
 		StartCoroutine(Action.Move(UILabel, PV.VECTOR_0, 0.2f));
 
-		StartCoroutine(Action.Move(UIButton, PV.VECTOR_0_M60_0, 0.2f));
+		StartCoroutine(Action.Move(UIButton, PV.VECTOR_0_430_0, 0.2f));
 		yield return PV.WAIT_FOR_P2;
 		StartCoroutine(Action.Move(UIButton, PV.VECTOR_0, 0.2f));
 
@@ -37,13 +37,13 @@ public class Tutorial: MonoBehaviour {
 	public IEnumerator HideUI() {
 		isHidden = true;
 
-		StartCoroutine(Action.Move(UILabel, PV.VECTOR_0_M60_0, 0.2f));
+		StartCoroutine(Action.Move(UILabel, PV.VECTOR_0_430_0, 0.2f));
 		yield return PV.WAIT_FOR_P2;
-		StartCoroutine(Action.Move(UILabel, PV.VECTOR_0_250_0, 0.2f));
+		StartCoroutine(Action.Move(UILabel, PV.VECTOR_0_900_0, 0.2f));
 
-		StartCoroutine(Action.Move(UIButton, PV.VECTOR_0_M60_0, 0.2f));
+		StartCoroutine(Action.Move(UIButton, PV.VECTOR_0_430_0, 0.2f));
 		yield return PV.WAIT_FOR_P2;
-		StartCoroutine(Action.Move(UIButton, PV.VECTOR_0_250_0, 0.2f));
+		StartCoroutine(Action.Move(UIButton, PV.VECTOR_0_900_0, 0.2f));
 
 		// Cleared before the final wait so Update stops toggling allowToClick while the panel
 		// finishes hiding.
