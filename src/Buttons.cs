@@ -192,7 +192,7 @@ public class Buttons : MonoBehaviour
         if (isClickable && i.gameObject == lastObject)
         {
             lastObject = null;
-            Navigation.Instance.LoadLevel("Language");
+            Navigation.Instance.LoadLevel(CONSTANT.SCENE_LANGUAGE);
         }
     }
 
@@ -212,7 +212,7 @@ public class Buttons : MonoBehaviour
         {
             lastObject = null;
 
-            Navigation.Instance.LoadLevel("MoreGames");
+            Navigation.Instance.LoadLevel(CONSTANT.SCENE_MORE_GAMES);
         }
     }
 
@@ -256,7 +256,7 @@ public class Buttons : MonoBehaviour
 
     public void Purchase()
     {
-        Navigation.Instance.LoadLevel("Purchase");
+        Navigation.Instance.LoadLevel(CONSTANT.SCENE_PURCHASE);
     }
 
     public void Replay(Image i)
@@ -313,7 +313,7 @@ public class Buttons : MonoBehaviour
         if (isClickable && i.gameObject == lastObject)
         {
             lastObject = null;
-            Navigation.Instance.LoadLevel("Stats");
+            Navigation.Instance.LoadLevel(CONSTANT.SCENE_STAT);
         }
     }
 

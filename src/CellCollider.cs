@@ -23,9 +23,9 @@ public class CellCollider : MonoBehaviour
         {
             // Retagging comes first so the same overlap cannot score again on a later frame. Once
             // the gap's sprite is shown, a second hit on it can only reach the game-over branch.
-            if (this.gameObject.tag == "CellColliderActive" && GlobalData.isInGamePlay)
+            if (this.gameObject.tag == CONSTANT.TAG_ACTIVE_CELL_COLLIDER && GlobalData.isInGamePlay)
             {
-                this.gameObject.tag = "CellColliderInactive";
+                this.gameObject.tag = CONSTANT.TAG_INACTIVE_CELL_COLLIDER;
 
                 if (!GlobalData.isInTutorial)
                     ScoreManager.Instance.IncreaseScore();

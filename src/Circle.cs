@@ -42,7 +42,7 @@ public class Circle : MonoBehaviour
     /// </summary>
     private void Init()
     {
-        cells = GameBehaviour.FindGameObjectsWithTagInChild(child, "CircleCell");
+        cells = GameBehaviour.FindGameObjectsWithTagInChild(child, CONSTANT.TAG_CIRCLE_CELL);
 
         cellColliders = new GameObject[cells.Length];
         cellSprites = new GameObject[cells.Length];
@@ -54,7 +54,7 @@ public class Circle : MonoBehaviour
             cellSprites[i] = cells[i].transform.Find("CellSprite").gameObject;
             stars[i] = cells[i].transform.Find("Star").gameObject;
             stars[i].gameObject.SetActive(false);
-            cellColliders[i].tag = "CellColliderInactive";
+            cellColliders[i].tag = CONSTANT.TAG_INACTIVE_CELL_COLLIDER;
         }
     }
 
@@ -104,7 +104,7 @@ public class Circle : MonoBehaviour
     {
         for (int i = 0; i < cells.Length; i++)
         {
-            cellColliders[i].tag = "CellColliderInactive";
+            cellColliders[i].tag = CONSTANT.TAG_INACTIVE_CELL_COLLIDER;
             StartCoroutine(Action.FadeTo(cellSprites[i], -1.0f, 0.4f));
         }
 
@@ -191,7 +191,7 @@ public class Circle : MonoBehaviour
     {
         for (int i = 0; i < length; i++)
         {
-            cellColliders[(uniqueCell[i])].tag = "CellColliderActive";
+            cellColliders[(uniqueCell[i])].tag = CONSTANT.TAG_ACTIVE_CELL_COLLIDER;
         }
     }
 
@@ -234,7 +234,7 @@ public class Circle : MonoBehaviour
     {
         for (int i = 0; i < cells.Length; i++)
         {
-            cellColliders[i].tag = "CellColliderInactive";
+            cellColliders[i].tag = CONSTANT.TAG_INACTIVE_CELL_COLLIDER;
         }
         this.gameObject.transform.localPosition = PV.VECTOR_0;
         this.gameObject.transform.localRotation = Quaternion.Euler(Vector3.zero);

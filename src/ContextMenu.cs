@@ -37,9 +37,9 @@ public class ContextMenu : MonoBehaviour
         if (Instance == null)
         {
             Instance = this;
-            homeButtons = GameBehaviour.FindGameObjectsWithTagInChild(menuButtonParent, "UIMenu");
-            cloudServiceButtons = GameBehaviour.FindGameObjectsWithTagInChild(cloudServiceParent, "UIMenu");
-            settingsButtons = GameBehaviour.FindGameObjectsWithTagInChild(settingsParent, "UIMenu");
+            homeButtons = GameBehaviour.FindGameObjectsWithTagInChild(menuButtonParent, CONSTANT.TAG_MENU_UI);
+            cloudServiceButtons = GameBehaviour.FindGameObjectsWithTagInChild(cloudServiceParent, CONSTANT.TAG_MENU_UI);
+            settingsButtons = GameBehaviour.FindGameObjectsWithTagInChild(settingsParent, CONSTANT.TAG_MENU_UI);
         }
     }
 
@@ -154,7 +154,7 @@ public class ContextMenu : MonoBehaviour
     {
         if (GlobalData.isInGameOver)
         {
-            return new Vector2(.9f, .9f);
+            return PV.VECTOR_P9;
         }
         else
         {
@@ -195,7 +195,7 @@ public class ContextMenu : MonoBehaviour
 
         // The full-screen ad is skipped when CheckForReviewApp returns true or the ".removead"
         // purchase exists.
-        if (!RateApp.CheckForReviewApp() && !IStore.IsPurchased(".removead"))
+        if (!RateApp.CheckForReviewApp() && !IStore.IsPurchased(IStoreIDS.REMOVE_AD))
             AdScheme.Instance.ShowFullScreenAdIfAppropriate();
 
         // Clicks come back only after the labels start showing.

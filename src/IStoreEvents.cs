@@ -46,9 +46,9 @@ public class IStoreEvents : MonoBehaviour
     {
         AdScheme.Instance.Init();
         AdScheme.CheckToRemoveAd();
-        if (!IStore.IsPurchased("Character1"))
+        if (!IStore.IsPurchased(IStoreIDS.CHARACTER_1))
         {
-            IStore.Give("Character1", 1);
+            IStore.Give(IStoreIDS.CHARACTER_1, 1);
         }
     }
 
@@ -60,7 +60,7 @@ public class IStoreEvents : MonoBehaviour
     {
         // Only the ad-removal purchase shows a progress bar. The hide calls in the other handlers
         // still run for every item.
-        if (pv.ID == ".removead")
+        if (pv.ID == IStoreIDS.REMOVE_AD)
         {
             Notification.Notify.ShowProgressBar(onPurchaseProgressShown);
         }
@@ -69,7 +69,7 @@ public class IStoreEvents : MonoBehaviour
     private void OnItemPurchased(PurchasableVirtualItem pv, string s)
     {
         Notification.Notify.HideProgressBar();
-        if (pv.ID == ".removead")
+        if (pv.ID == IStoreIDS.REMOVE_AD)
         {
             AdScheme.CheckToRemoveAd();
             Notification.Notify.OpenPopUp(Localize.Instance.GetTextValue(Localize.GetMemberName(() => Messages.congratulation)), Localize.Instance.GetTextValue(Localize.GetMemberName(() => Messages.removed_all_ad)), Notification.TYPE.SUCCESS);

@@ -51,7 +51,7 @@ public class IncentiveService : MonoBehaviour {
     public void CheckToUnlockCharacter()
     {
         // 100 "vc" is the threshold for offering a random character unlock.
-        if(IStore.GetBalance("vc") >= 100 && PurchaseManager.Insatnce.IsCharactersAvailable())
+        if(IStore.GetBalance(IStoreIDS.VIRTUAL_CURRENCY) >= IStoreCredits.CHARACTER_PRICE && PurchaseManager.Insatnce.IsCharactersAvailable())
         {
             ActiveUnlockCharacterButton(characterOfferButton);
         }
@@ -117,33 +117,33 @@ public class IncentiveService : MonoBehaviour {
         switch (CURRENT_OFFER)
         {
             case OFFERS.FIRST_TIME:
-                IStore.Give("vc", 80);
+                IStore.Give(IStoreIDS.VIRTUAL_CURRENCY, 80);
                 SetFlagToFirstTimeOffer();
                 ActiveOfferButton(success80);
                 break;
             case OFFERS.DAILY:
-                IStore.Give("vc", 80);
+                IStore.Give(IStoreIDS.VIRTUAL_CURRENCY, 80);
                 SaveCurrentTime(DAILY_OFFER_TIME);
                 ActiveOfferButton(success80);
                 break;
             case OFFERS.WATCH_AD:
-                IStore.Give("vc", 80);
+                IStore.Give(IStoreIDS.VIRTUAL_CURRENCY, 80);
                 ActiveOfferButton(success80);
                 break;
             case OFFERS.FACEBOOK_LIKE:
-                IStore.Give("vc", 80);
+                IStore.Give(IStoreIDS.VIRTUAL_CURRENCY, 80);
                 SetFlagToFB(FB_LIKED);
                 CheckFBStatus();
                 ActiveOfferButton(success80);
                 break;
             case OFFERS.FACEBOOK_SHARE:
-                IStore.Give("vc", 80);
+                IStore.Give(IStoreIDS.VIRTUAL_CURRENCY, 80);
                 SetFlagToFB(FB_SHARED);
                 CheckFBStatus();
                 ActiveOfferButton(success80);
                 break;
             case OFFERS.FACEBOOK_INVITE:
-                IStore.Give("vc", 80);
+                IStore.Give(IStoreIDS.VIRTUAL_CURRENCY, 80);
                 SetFlagToFB(FB_INVITED);
                 CheckFBStatus();
                 ActiveOfferButton(success80);

@@ -76,7 +76,7 @@ public class LanguagePage : MonoBehaviour {
                 GameObject g = item.gameObject;
                 // The hit is the "UIMenu" child. Its parent holds "BG", and the parent's name is
                 // the language passed on.
-                if (g.tag == "UIMenu" && !isDragging)
+                if (g.tag == CONSTANT.TAG_MENU_UI && !isDragging)
                 {
                     GameObject parent = g.transform.parent.gameObject;
                     parent.transform.Find("BG").GetComponent<Image>().color = pressedColor;
@@ -109,7 +109,7 @@ public class LanguagePage : MonoBehaviour {
             foreach (RaycastResult item in result)
             {
                 GameObject g = item.gameObject;
-                if (g.tag == "UIMenu" && !isDragging)
+                if (g.tag == CONSTANT.TAG_MENU_UI && !isDragging)
                 {
                     GameObject parent = g.transform.parent.gameObject;
                     buttonImage.transform.Find("BG").GetComponent<Image>().color = normalColor;

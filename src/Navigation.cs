@@ -83,7 +83,7 @@ public class Navigation : MonoBehaviour {
 		}
 		else {
 
-			LoadLevel("GamePlay");
+			LoadLevel(CONSTANT.SCENE_GAME_PLAY);
 		}
 	}
 

@@ -12,7 +12,7 @@ public class StatPage: MonoBehaviour {
 	/// Start runs once, so these texts are not refreshed if the page is shown again.
 	/// </summary>
 	void Start() {
-		AnalyticsService.Report("Circlify - Stat");
+		AnalyticsService.Report(AnalyticsService.STAT_SCENE);
 
 		UIBestScore.text = Stat.GetBestScore();
 		UIGamePlayed.text = Stat.GetTotalGamePlayed();

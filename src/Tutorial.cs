@@ -83,9 +83,9 @@ public class Tutorial: MonoBehaviour {
 
 	static public void CheckToShowTutorialForFirstTime() {
 		// A missing key reads as 0, so this runs only until the flag is saved once.
-		if (PlayerPrefs.GetInt("isTutorialShown") == 0) {
+		if (PlayerPrefs.GetInt(CONSTANT.KEY_IS_TUTORIAL_SHOWN) == 0) {
 			Manage.Instance.tutorial.SetActive(true);
-			PlayerPrefs.SetInt("isTutorialShown", 1);
+			PlayerPrefs.SetInt(CONSTANT.KEY_IS_TUTORIAL_SHOWN, 1);
 		}
 	}
 }

@@ -11,7 +11,7 @@ public class UIButtons : MonoBehaviour
     void Awake()
     {
         // Collected once; UIMenu children added later are not reset.
-        buttons = GameBehaviour.FindGameObjectsWithTagInChild(gameObject, "UIMenu");
+        buttons = GameBehaviour.FindGameObjectsWithTagInChild(gameObject, CONSTANT.TAG_MENU_UI);
     }
 
     /// <summary>
