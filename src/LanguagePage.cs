@@ -9,7 +9,7 @@ public class LanguagePage : MonoBehaviour {
 	public Color pressedColor, normalColor;
 
 	GameObject[] buttons;
-	GameObject buttonImage;
+	GameObject selectedButton;
     /// <summary>
     /// Static and shared by all instances; while true, taps are ignored so that scrolling the list
     /// doesn't change the language.
@@ -28,11 +28,11 @@ public class LanguagePage : MonoBehaviour {
 	void Start () {
 	
 		for (int i = 0; i < buttons.Length; i++) {
-			// A button's name must equal Localize.currentLanguage. buttonImage is dereferenced on
+			// A button's name must equal Localize.currentLanguage. selectedButton is dereferenced on
 			// every change, so one button has to match.
 			if (buttons [i].name == Localize.currentLanguage) {
 				buttons[i].transform.Find("BG").GetComponent<Image>().color = pressedColor;
-				buttonImage = buttons [i];
+				selectedButton = buttons [i];
 			}
 		}
 	}
@@ -42,7 +42,7 @@ public class LanguagePage : MonoBehaviour {
         isDragging = true;
         // A press that turns into a drag changes nothing, so its highlight goes.
         foreach (GameObject b in buttons)
-            if (b != buttonImage) b.transform.Find("BG").GetComponent<Image>().color = normalColor;
+            if (b != selectedButton) b.transform.Find("BG").GetComponent<Image>().color = normalColor;
     }
     public void EndDragging()
     {
@@ -90,10 +90,10 @@ public class LanguagePage : MonoBehaviour {
 	/// </summary>
 	public void ChangeLanguage(GameObject g)
 	{
-        buttonImage.transform.Find("BG").GetComponent<Image>().color = normalColor;
+        selectedButton.transform.Find("BG").GetComponent<Image>().color = normalColor;
 		g.transform.Find("BG").GetComponent<Image>().color = pressedColor;
         Debug.Log(g.name);
-        buttonImage = g;
+        selectedButton = g;
         Localize.Instance.ChangeLanguage(g.name);
         languageTitle.text = Localize.Instance.GetTextValue("language");
 	}
@@ -112,10 +112,10 @@ public class LanguagePage : MonoBehaviour {
                 if (g.tag == CONSTANT.TAG_MENU_UI && !isDragging)
                 {
                     GameObject parent = g.transform.parent.gameObject;
-                    buttonImage.transform.Find("BG").GetComponent<Image>().color = normalColor;
+                    selectedButton.transform.Find("BG").GetComponent<Image>().color = normalColor;
                     parent.transform.Find("BG").GetComponent<Image>().color = pressedColor;
                     Debug.Log(parent.name);
-                    buttonImage = parent;
+                    selectedButton = parent;
                     Localize.Instance.ChangeLanguage(parent.name);
                     languageTitle.text = Localize.Instance.GetTextValue("language");
                     // Stops at the first match, so one release changes the language at most once.
